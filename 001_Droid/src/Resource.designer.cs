@@ -5,8 +5,365 @@ namespace Droid
 	public partial class Resource
 	{
 		
+		public partial class Color
+		{
+			
+			// aapt resource value: 0x7f050000
+			public const int blackAlpha = 2131034112;
+			
+			// aapt resource value: 0x7f050001
+			public const int titanGray = 2131034113;
+			
+			static Color()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Color()
+			{
+			}
+		}
+		
+		public partial class Drawable
+		{
+			
+			// aapt resource value: 0x7f070000
+			public const int ic_fingerprint = 2131165184;
+			
+			// aapt resource value: 0x7f070001
+			public const int maintenance = 2131165185;
+			
+			// aapt resource value: 0x7f070002
+			public const int nointernet = 2131165186;
+			
+			static Drawable()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Drawable()
+			{
+			}
+		}
+		
+		public partial class Id
+		{
+			
+			// aapt resource value: 0x7f090000
+			public const int btn_cancel = 2131296256;
+			
+			// aapt resource value: 0x7f090001
+			public const int btn_close = 2131296257;
+			
+			// aapt resource value: 0x7f090002
+			public const int btn_environment = 2131296258;
+			
+			// aapt resource value: 0x7f090003
+			public const int btn_force_update = 2131296259;
+			
+			// aapt resource value: 0x7f090004
+			public const int btn_forgot_password = 2131296260;
+			
+			// aapt resource value: 0x7f090005
+			public const int btn_login = 2131296261;
+			
+			// aapt resource value: 0x7f090006
+			public const int btn_maintenance = 2131296262;
+			
+			// aapt resource value: 0x7f090007
+			public const int btn_reset = 2131296263;
+			
+			// aapt resource value: 0x7f090008
+			public const int btn_signup = 2131296264;
+			
+			// aapt resource value: 0x7f090009
+			public const int btn_update = 2131296265;
+			
+			// aapt resource value: 0x7f09000a
+			public const int et_email = 2131296266;
+			
+			// aapt resource value: 0x7f09000b
+			public const int et_password = 2131296267;
+			
+			// aapt resource value: 0x7f09000c
+			public const int iv_image = 2131296268;
+			
+			// aapt resource value: 0x7f09000d
+			public const int login_form = 2131296269;
+			
+			// aapt resource value: 0x7f09000e
+			public const int progress_bar = 2131296270;
+			
+			// aapt resource value: 0x7f09000f
+			public const int swipeRefreshLayout = 2131296271;
+			
+			// aapt resource value: 0x7f090010
+			public const int tv_api_environment = 2131296272;
+			
+			// aapt resource value: 0x7f090011
+			public const int tv_api_url = 2131296273;
+			
+			// aapt resource value: 0x7f090012
+			public const int tv_app_name = 2131296274;
+			
+			// aapt resource value: 0x7f090013
+			public const int tv_app_version = 2131296275;
+			
+			// aapt resource value: 0x7f090014
+			public const int tv_email_label = 2131296276;
+			
+			// aapt resource value: 0x7f090015
+			public const int tv_fcm_token = 2131296277;
+			
+			// aapt resource value: 0x7f090016
+			public const int tv_password_label = 2131296278;
+			
+			// aapt resource value: 0x7f090017
+			public const int tv_prompt = 2131296279;
+			
+			// aapt resource value: 0x7f090018
+			public const int tv_register_prompt = 2131296280;
+			
+			// aapt resource value: 0x7f090019
+			public const int tv_subtitle = 2131296281;
+			
+			// aapt resource value: 0x7f09001a
+			public const int tv_title = 2131296282;
+			
+			// aapt resource value: 0x7f09001b
+			public const int tv_token = 2131296283;
+			
+			// aapt resource value: 0x7f09001c
+			public const int webView = 2131296284;
+			
+			static Id()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Id()
+			{
+			}
+		}
+		
+		public partial class Layout
+		{
+			
+			// aapt resource value: 0x7f0c0000
+			public const int DebugActivity = 2131492864;
+			
+			// aapt resource value: 0x7f0c0001
+			public const int ForgotPasswordActivity = 2131492865;
+			
+			// aapt resource value: 0x7f0c0002
+			public const int MainActivity = 2131492866;
+			
+			// aapt resource value: 0x7f0c0003
+			public const int ServiceNotAvailableActivity = 2131492867;
+			
+			// aapt resource value: 0x7f0c0004
+			public const int SplashScreen = 2131492868;
+			
+			// aapt resource value: 0x7f0c0005
+			public const int UpdateRequiredActivity = 2131492869;
+			
+			// aapt resource value: 0x7f0c0006
+			public const int progress = 2131492870;
+			
+			static Layout()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Layout()
+			{
+			}
+		}
+		
+		public partial class Style
+		{
+			
+			// aapt resource value: 0x7f100000
+			public const int MainTheme = 2131755008;
+			
+			// aapt resource value: 0x7f100001
+			public const int ProgressDialogTheme = 2131755009;
+			
+			// aapt resource value: 0x7f100002
+			public const int SplashTheme = 2131755010;
+			
+			static Style()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style()
+			{
+			}
+		}
+		
 		public partial class Styleable
 		{
+			
+			public static int[] ActionBar;
+			
+			public static int[] ActionBarLayout;
+			
+			public static int[] ActionMenuItemView;
+			
+			public static int[] ActionMenuView;
+			
+			public static int[] ActionMode;
+			
+			public static int[] ActivityChooserView;
+			
+			public static int[] AlertDialog;
+			
+			public static int[] AnimatedStateListDrawableCompat;
+			
+			public static int[] AnimatedStateListDrawableItem;
+			
+			public static int[] AnimatedStateListDrawableTransition;
+			
+			public static int[] AppBarLayout;
+			
+			public static int[] AppBarLayoutStates;
+			
+			public static int[] AppBarLayout_Layout;
+			
+			public static int[] AppCompatImageView;
+			
+			public static int[] AppCompatSeekBar;
+			
+			public static int[] AppCompatTextHelper;
+			
+			public static int[] AppCompatTextView;
+			
+			public static int[] AppCompatTheme;
+			
+			public static int[] BottomAppBar;
+			
+			public static int[] BottomNavigationView;
+			
+			public static int[] BottomSheetBehavior_Layout;
+			
+			public static int[] ButtonBarLayout;
+			
+			public static int[] CardView;
+			
+			public static int[] Chip;
+			
+			public static int[] ChipGroup;
+			
+			public static int[] CollapsingToolbarLayout;
+			
+			public static int[] CollapsingToolbarLayout_Layout;
+			
+			public static int[] ColorStateListItem;
+			
+			public static int[] CompoundButton;
+			
+			public static int[] CoordinatorLayout;
+			
+			public static int[] CoordinatorLayout_Layout;
+			
+			public static int[] DesignTheme;
+			
+			public static int[] DrawerArrowToggle;
+			
+			public static int[] FloatingActionButton;
+			
+			public static int[] FloatingActionButton_Behavior_Layout;
+			
+			public static int[] FlowLayout;
+			
+			public static int[] FontFamily;
+			
+			public static int[] FontFamilyFont;
+			
+			public static int[] ForegroundLinearLayout;
+			
+			public static int[] GradientColor;
+			
+			public static int[] GradientColorItem;
+			
+			public static int[] LinearLayoutCompat;
+			
+			public static int[] LinearLayoutCompat_Layout;
+			
+			public static int[] ListPopupWindow;
+			
+			public static int[] LoadingImageView;
+			
+			public static int[] MaterialButton;
+			
+			public static int[] MaterialCardView;
+			
+			public static int[] MaterialComponentsTheme;
+			
+			public static int[] MenuGroup;
+			
+			public static int[] MenuItem;
+			
+			public static int[] MenuView;
+			
+			public static int[] MvxBinding;
+			
+			public static int[] MvxControl;
+			
+			public static int[] MvxExpandableListView;
+			
+			public static int[] MvxListView;
+			
+			public static int[] NavigationView;
+			
+			public static int[] PopupWindow;
+			
+			public static int[] PopupWindowBackgroundState;
+			
+			public static int[] ProgressWheel;
+			
+			public static int[] RecycleListView;
+			
+			public static int[] RecyclerView;
+			
+			public static int[] ScrimInsetsFrameLayout;
+			
+			public static int[] ScrollingViewBehavior_Layout;
+			
+			public static int[] SearchView;
+			
+			public static int[] SignInButton;
+			
+			public static int[] Snackbar;
+			
+			public static int[] SnackbarLayout;
+			
+			public static int[] Spinner;
+			
+			public static int[] StateListDrawable;
+			
+			public static int[] StateListDrawableItem;
+			
+			public static int[] SwitchCompat;
+			
+			public static int[] TabItem;
+			
+			public static int[] TabLayout;
+			
+			public static int[] TextAppearance;
+			
+			public static int[] TextInputLayout;
+			
+			public static int[] ThemeEnforcement;
+			
+			public static int[] Toolbar;
+			
+			public static int[] View;
+			
+			public static int[] ViewBackgroundHelper;
+			
+			public static int[] ViewStubCompat;
 			
 			static Styleable()
 			{
