@@ -119,13 +119,13 @@ namespace Galsazo.Common.Mobile.Helpers
                     }
                     catch (Exception e)
                     {
-                        sb.AppendLine($"CONTENT: ERROR ${e.Message}");
+                        sb.AppendLine($"CONTENT: ERROR {e.Message}");
                     }
                 }
 
                 // Null-conditional because a call that failed before a response arrived has no
                 // Response.
-                sb.AppendLine($"HEADERS: {call.Response?.Headers}");
+                sb.AppendLine($"HEADERS: {call.Response?.ResponseMessage.Headers}");
                 sb.AppendLine("[SAL]: Request End <<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<<");
                 Debug.WriteLine(sb.ToString());
             }
