@@ -25,9 +25,8 @@ namespace Titan.Core
 
 		private static void ApplyConfigurations()
 		{
-			// This always picks production; the stored override is read only through
-			// GetEnvironmentOverride.
-			Environment = new ProductionEnvironment();
+			// The environment saved from Debug options wins; with none stored, production.
+			Environment = GetEnvironmentOverride() ?? new ProductionEnvironment();
 		}
 
 		public static IEnvironmentConfig GetEnvironmentOverride()

@@ -59,7 +59,7 @@ namespace Titan.Core.Services
             return request;
         }
 
-        private static async Task HandleHttpErrorAsync(HttpCall arg)
+        private static async Task HandleHttpErrorAsync(FlurlCall arg)
         {
             // Marking the call handled stops Flurl throwing its own exception, so the typed
             // exceptions below are what callers see.
@@ -73,9 +73,19 @@ namespace Titan.Core.Services
                 throw new NoInternetConnectionException();
             }
 
-            if (arg.HttpStatus == HttpStatusCode.ServiceUnavailable)
+            if (arg.HttpResponseMessage?.StatusCode == HttpStatusCode.ServiceUnavailable)
             {
-                throw new MaintenanceException();
+                // The 503 body carries the maintenance details; an unreadable body gives empty ones.
+                var details = new MaintenanceResponseModel();
+                try
+                {
+                    details = await arg.Response.GetJsonAsync<MaintenanceResponseModel>() ?? details;
+                }
+                catch (Exception)
+                {
+                }
+
+                throw new MaintenanceException { MaintenanceDetails = details };
             }
 
             // Failures that are not FlurlHttpException fall through without a throw, and since the

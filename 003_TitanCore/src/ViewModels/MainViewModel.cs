@@ -361,7 +361,7 @@ namespace Titan.Core.ViewModels
 
         private Task GoToDebugView()
         {
-            return Task.CompletedTask;
+            return NavigationService.Navigate<Debug.DebugOptionsViewModel>();
         }
 
         public async Task PromptReviewAsync()

@@ -99,6 +99,33 @@ namespace Titan.Core.ViewModels
             }
         }
 
+        /// <summary>
+        /// Signs in again with the cached refresh token, as the fingerprint path does. Never throws:
+        /// a failed sign-in leaves the user signed out.
+        /// </summary>
+        private async Task SilentLogAsync()
+        {
+            try
+            {
+                var cached = await _authenticationService.GetCachedRefreshTokenAsync();
+                if (cached == null)
+                {
+                    return;
+                }
+
+                await _authenticationService.RefreshTokenAsync(new FamilyRefreshTokenRequestModel()
+                {
+                    RefreshToken = cached.RefreshToken,
+                    DeviceId = Settings.FCMToken
+                });
+                await _authenticationService.GetUserSessionDataAsync();
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Silent sign-in failed: " + ex.Message);
+            }
+        }
+
         private Task Dismiss()
         {
             _timer?.Stop();

@@ -7,7 +7,7 @@ namespace Titan.Core.Tools.Exceptions
     /// Marker exceptions that GetFromApi maps to the update, maintenance and offline screens.
     /// </summary>
     public class AppOutOfDateException : Exception {}
-    public class MaintenanceException : Exception { }
+    public class MaintenanceException : Exception { public MaintenanceResponseModel MaintenanceDetails { get; set; } }
     public class NoInternetConnectionException : Exception {}
     /// <summary>
     /// Carries the server's error body; its Message is what GetFromApi shows in the alert.

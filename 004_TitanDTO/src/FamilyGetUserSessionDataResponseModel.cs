@@ -1,0 +1,7 @@
+namespace Titan.DTO
+{
+    public class FamilyGetUserSessionDataResponseModel
+    {
+        public string PersonId { get; set; }
+    }
+}
