@@ -53,7 +53,7 @@ namespace Titan.Core.ViewModels
             }
             catch (MaintenanceException ex)
             {
-                Console.WriteLine($"Maintenence is schedulled for ${ex.MaintenanceDetails.Start}");
+                Console.WriteLine($"Maintenence is schedulled for {ex.MaintenanceDetails.Start}");
                 // Another check is scheduled about 30 seconds later.
                 _timer.Start();
             }
