@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using Android.Content;
 using MvvmCross.Droid.Support.V7.AppCompat;
-using MvvmCross.Platforms.Android.Views;
 using MvvmCross.Plugin.Messenger;
 using MvvmCross.ViewModels;
 using Titan.Core.Interfaces;
