@@ -29,12 +29,18 @@ namespace StandIn
 
         public static void StartApplication(Type applicationType)
         {
+            // A new app process: nothing of an earlier one is left.
+            Stack.Clear();
+            Dialogs.Clear();
+            (_started, _background) = (0, false);
+            ProcessLifecycleOwner.Get().Lifecycle = new Lifecycle();
             Application.Context = _app = (Application)Activator.CreateInstance(applicationType, IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
             _app.OnCreate();
         }
 
         public static void Launch(IDictionary<string, string> extras = null)
         {
+            _background = false;
             var intent = LaunchIntent().AddFlags(ActivityFlags.NewTask);
             foreach (var extra in extras ?? new Dictionary<string, string>())
                 intent.PutExtra(extra.Key, extra.Value);
@@ -142,13 +148,14 @@ namespace StandIn
             }
             var activity = (Activity)Activator.CreateInstance(intent.Component);
             activity.Intent = intent;
+            var under = Stack.AsEnumerable().Reverse().ToList();
             if (Top != null)
                 Hide(Top, false);
             Stack.Add(activity);
             activity.Create();
             if (!_background)
                 Show(activity);
-            foreach (var below in Stack.Where(a => a != activity).Reverse().ToList())
+            foreach (var below in under.Where(Stack.Contains))
             {
                 if (intent.Flags.HasFlag(ActivityFlags.ClearTask) || below.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true)
                     Destroy(below);

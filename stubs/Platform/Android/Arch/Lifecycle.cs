@@ -43,6 +43,6 @@ namespace Android.Arch.Lifecycle
         private static readonly ProcessLifecycleOwner Instance = new ProcessLifecycleOwner();
 
         public static ProcessLifecycleOwner Get() => Instance;
-        public Lifecycle Lifecycle { get; } = new Lifecycle();
+        public Lifecycle Lifecycle { get; internal set; } = new Lifecycle();
     }
 }
