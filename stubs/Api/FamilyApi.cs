@@ -27,6 +27,8 @@ namespace Titan.Api
         public string MinimumVersion { get; set; } = "2.0.0 (20000)";
         public List<string> Feedback { get; } = new List<string>();
         public Action<string> Log { get; set; } = Console.WriteLine;
+        /// <summary>Keeps the issued refresh tokens across runs, as the real server's database does.</summary>
+        public string TokensFile { get; set; }
 
         public FamilyApi(string usersFile = null)
         {
@@ -47,6 +49,9 @@ namespace Titan.Api
                 uri = new UriBuilder(uri) { Port = ((IPEndPoint)probe.LocalEndpoint).Port }.Uri;
                 probe.Stop();
             }
+            if (File.Exists(TokensFile))
+                foreach (var kept in JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(TokensFile)))
+                    _refreshTokens[kept.Key] = kept.Value;
             _listener = new HttpListener();
             _listener.Prefixes.Add(uri.ToString());
             _listener.Start();
@@ -163,6 +168,8 @@ namespace Titan.Api
             {
                 _accessTokens[token] = personId;
                 _refreshTokens[personId] = refreshToken;
+                if (TokensFile != null)
+                    File.WriteAllText(TokensFile, JsonSerializer.Serialize(_refreshTokens));
             }
             return new { Token = token, RefreshToken = refreshToken };
         }
