@@ -125,7 +125,7 @@ namespace Titan.Api
                         && u.Password == Field("Password"));
                     return user == null
                         ? Error(400, "InvalidEmailOrPassword", Field("Username"))
-                        : (200, Issue(user.PersonId), $"signed in {user.Email} ({user.PersonId})");
+                        : (200, Issue(user.PersonId), $"signed in {user.Email} ({user.PersonId}){(string.IsNullOrEmpty(Field("DeviceId")) ? "" : " device " + Field("DeviceId"))}");
                 case "GET api/familyauthentication":
                     personId = PersonOf(request);
                     return personId == null ? Error(401, "Unauthorized", null) : (200, new { PersonId = personId }, "session of " + personId);
