@@ -25,13 +25,8 @@ namespace MvvmCross.Binding.BindingContext
                 return;
             PropertyChangedEventHandler changed = (s, e) =>
             {
-                if (!string.IsNullOrEmpty(e.PropertyName) && e.PropertyName != property)
-                    return;
-                var main = StandIn.Device.Main;
-                if (main.Thread == null || main.IsMainThread)
-                    apply();
-                else
-                    main.Run(apply);
+                if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == property)
+                    StandIn.Device.Main.Execute(apply);
             };
             notifier.PropertyChanged += changed;
             _unbind.Add(() => notifier.PropertyChanged -= changed);

@@ -78,7 +78,8 @@ namespace StandIn
         private Thread _thread;
 
         public Thread Thread => _thread;
-        public bool IsMainThread => Thread.CurrentThread == _thread;
+        // With no loop running (unit tests), the caller's thread counts as the main thread.
+        public bool IsMainThread => _thread == null || Thread.CurrentThread == _thread;
 
         public void Start()
         {
@@ -122,6 +123,15 @@ namespace StandIn
         public override void OperationCompleted() { Interlocked.Decrement(ref _running); Touch(); }
 
         public void Run(Action action) => Post(_ => action(), null);
+
+        /// <summary>Runs the action now when on the main thread, else posts it there.</summary>
+        public void Execute(Action action)
+        {
+            if (IsMainThread)
+                action();
+            else
+                Run(action);
+        }
 
         /// <summary>Runs the function on the main thread and waits for its result.</summary>
         public T Invoke<T>(Func<T> function)

@@ -21,7 +21,7 @@ namespace MvvmCross.Base
         public Task ExecuteOnMainThreadAsync(Func<Task> action)
         {
             var main = StandIn.Device.Main;
-            if (main.Thread == null || main.IsMainThread)
+            if (main.IsMainThread)
                 return action();
             var done = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             main.Run(async () =>

@@ -39,14 +39,7 @@ namespace Android.App
         {
         }
 
-        public void RunOnUiThread(Action action)
-        {
-            var main = StandIn.Device.Main;
-            if (main.Thread == null || main.IsMainThread)
-                action();
-            else
-                main.Run(action);
-        }
+        public void RunOnUiThread(Action action) => StandIn.Device.Main.Execute(action);
 
         internal void Create() => OnCreate(null);
         internal void Start() => OnStart();
