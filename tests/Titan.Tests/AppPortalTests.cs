@@ -18,14 +18,16 @@ namespace Titan.Tests
         public void Portal_OpensLinks_AnswersPageDialogs_Reloads_AndLogsOut()
         {
             var output = DeviceRun.Run(DeviceRun.SignIn + "yes\nlink tel:5551234\nlink mailto:help@example.com\n" +
-                "js-alert Saved\nok\njs-confirm Delete?\nyes\njs-confirm Delete?\nno\npull\njs onLogout true\nscreen\ntap btn_signup");
+                "js-alert Saved\nok\njs-confirm Delete?\nyes\njs-confirm Delete?\nno\nscroll 400\npull\nscroll 0\npull\njs onLogout true\nscreen\ntap btn_signup");
 
             Assert.Contains("> link tel:5551234\n[device] opens android.intent.action.DIAL tel:5551234", output);
             Assert.Contains("> link mailto:help@example.com\n[device] opens android.intent.action.SENDTO mailto:help@example.com", output);
             Assert.Contains("[alert] Titan: Saved\n> ok\n[webview] page got:", output);
             Assert.Contains("[confirm] Titan: Delete? (Ok/Cancel)\n> yes\n[webview] page got: confirmed", output);
             Assert.Contains("[confirm] Titan: Delete? (Ok/Cancel)\n> no\n[webview] page got: cancelled", output);
-            Assert.Matches(@"> pull\n\[webview\] js: window\.startup\('[0-9A-F]{40}','[0-9A-F]{40}'", output);
+            // Scrolled away from the top, the pull scrolls the page instead of reloading it.
+            Assert.Contains("> scroll 400\n> pull\n> scroll 0\n", output);
+            Assert.Matches(@"> scroll 0\n> pull\n\[webview\] js: window\.startup\('[0-9A-F]{40}','[0-9A-F]{40}'", output);
             var loggedOut = output.After("js onLogout true");
             Assert.Contains(Form, loggedOut);
             Assert.Contains(Hidden, loggedOut);

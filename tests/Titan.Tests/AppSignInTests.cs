@@ -62,6 +62,7 @@ namespace Titan.Tests
             Assert.Contains("[alert] Biometric authentication is not supported.", first.After("tap-end et_password"));
 
             Assert.Contains("[fingerprint] Place your finger", next.Substring(0, next.IndexOf("> touch")));
+            Assert.Contains("[dialog TitanFingerPrintDialog, background #99000000]", next);
             Assert.Contains("[api] POST /api/FamilyRefreshToken -> 200 new pair for 1001", next);
             Assert.DoesNotContain(tokens[1], Startups(next));
             Assert.Single(Startups(next));

@@ -127,9 +127,19 @@ namespace StandIn
                 web.LoadUrl(url);
         }
 
+        public static void Scroll(int y)
+        {
+            var web = Web();
+            web.ScrollY = y;
+            web.ViewTreeObserver.DispatchOnScrollChanged();
+        }
+
+        // A disabled SwipeRefreshLayout leaves the pull to the page, which only scrolls.
         public static void Pull()
         {
             var layout = Find<SwipeRefreshLayout>() ?? throw new InvalidOperationException("Nothing to pull on this screen");
+            if (!layout.Enabled)
+                return;
             layout.Refreshing = true;
             layout.Listener?.OnRefresh();
         }

@@ -39,8 +39,10 @@ namespace Android.Views
         public Drawable Background { get; set; }
         public int Left => 0;
         public int Right => 1080;
-        public int ScrollY => 0;
-        public ViewTreeObserver ViewTreeObserver { get; } = new ViewTreeObserver();
+        public int ScrollY { get; internal set; }
+        // One observer for the whole view tree, as the window's is on Android.
+        public ViewTreeObserver ViewTreeObserver => Parent?.ViewTreeObserver ?? (_treeObserver ?? (_treeObserver = new ViewTreeObserver()));
+        private ViewTreeObserver _treeObserver;
 
         public event EventHandler Click;
         public event EventHandler LongClick;
@@ -92,9 +94,11 @@ namespace Android.Views
 
     public sealed class ViewTreeObserver : Java.Lang.Object
     {
-        public void AddOnScrollChangedListener(IOnScrollChangedListener listener)
-        {
-        }
+        private readonly List<IOnScrollChangedListener> _scrollChangedListeners = new List<IOnScrollChangedListener>();
+
+        public void AddOnScrollChangedListener(IOnScrollChangedListener listener) => _scrollChangedListeners.Add(listener);
+
+        internal void DispatchOnScrollChanged() => _scrollChangedListeners.ForEach(l => l.OnScrollChanged());
 
         public interface IOnScrollChangedListener
         {
