@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -56,14 +57,17 @@ namespace Titan.Tests
         public void Push_TokenIsSentAtSignIn_MessagesReachThePortalNowOrAtItsNextStartup()
         {
             var output = DeviceRun.Run("push-token tok-8\npush grades 7\n" + DeviceRun.SignIn +
-                "yes\npush news 9\nback\nscreen\nlaunch-with inbox 3\ntouch");
+                "yes\npush news 9\nback\nscreen\nhome\nlaunch-with inbox 3\ntouch");
 
             Assert.Contains("[api] POST /api/FamilyAuthentication -> 200 signed in parent@example.com (1001) device tok-8", output);
             Assert.Matches(@"window\.startup\('[0-9A-F]{40}','[0-9A-F]{40}',false,'grades','7'\);", output);
             Assert.DoesNotContain("openNotification('grades'", output);
             Assert.Contains("> push news 9\n[log] FCMMessageService: OnMessageReceived\n[webview] js: window.openNotification('news','9');", output);
             Assert.Contains(Hidden, output.After("screen"));
-            Assert.Matches(@"window\.startup\('[0-9A-F]{40}','[0-9A-F]{40}',false,'inbox','3'\);", output.After("touch"));
+            var tapped = output.After("launch-with");
+            Assert.Single(Regex.Matches(tapped, @"\[fingerprint\]"));
+            Assert.Matches(@"window\.startup\('[0-9A-F]{40}','[0-9A-F]{40}',false,'inbox','3'\);", tapped.After("touch"));
+            Assert.DoesNotContain("[alert] Error", tapped);
         }
 
         [Fact]

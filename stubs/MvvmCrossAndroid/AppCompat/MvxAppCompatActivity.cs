@@ -1,5 +1,6 @@
 // Stand-in for MvvmCross.Droid.Support.V7.AppCompat's activities: the view model from the intent's request, its lifecycle,
-// the layout's MvxBind bindings, and the splash screen that runs the setup and the app start.
+// the layout's MvxBind bindings, and the splash screen that runs the setup and the app start once (a later splash closes,
+// and the activity under it comes back).
 using System;
 using System.Collections.Generic;
 using Android.OS;
@@ -102,9 +103,13 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
             if (_started)
                 return;
             _started = true;
-            StartApp();
+            var appStart = MvxAndroidSetup.Instance.App.AppStart;
+            if (appStart.IsStarted)
+                Finish();
+            else
+                StartApp(appStart);
         }
 
-        private async void StartApp() => await MvxAndroidSetup.Instance.App.AppStart.StartAsync();
+        private async void StartApp(IMvxAppStart appStart) => await appStart.StartAsync();
     }
 }

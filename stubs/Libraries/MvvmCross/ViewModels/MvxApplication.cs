@@ -16,6 +16,7 @@ namespace MvvmCross.ViewModels
     public interface IMvxAppStart
     {
         Task StartAsync();
+        bool IsStarted { get; }
     }
 
     public class MvxApplication : IMvxApplication
@@ -32,7 +33,13 @@ namespace MvvmCross.ViewModels
 
         private class AppStartTo<TViewModel> : IMvxAppStart where TViewModel : IMvxViewModel
         {
-            public Task StartAsync() => Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<TViewModel>();
+            public bool IsStarted { get; private set; }
+
+            public Task StartAsync()
+            {
+                IsStarted = true;
+                return Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<TViewModel>();
+            }
         }
     }
 }
