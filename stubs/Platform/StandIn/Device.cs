@@ -99,6 +99,7 @@ namespace StandIn
                 try { work(); }
                 catch (Exception e) { Device.Print($"[device] app exception on main thread: {e}"); }
                 Touch();
+                _queue.Done();
             }
         }
 
@@ -142,7 +143,7 @@ namespace StandIn
         }
 
         /// <summary>
-        /// Waits until no work is queued, no async method started here is still running (or one
+        /// Waits until no work is queued or running, no async method started here is still running (or one
         /// waits on the user), and nothing ran for the settle time; gives up after the timeout.
         /// </summary>
         public void WaitIdle(TimeSpan settle, TimeSpan timeout)
@@ -165,13 +166,17 @@ namespace StandIn
         private sealed class BlockingQueue
         {
             private readonly Queue<Action> _items = new Queue<Action>();
-            public bool IsEmpty { get { lock (_items) return _items.Count == 0; } }
+            // Set from Take until Done: the main thread is running the item it took.
+            private bool _busy;
+            public bool IsEmpty { get { lock (_items) return _items.Count == 0 && !_busy; } }
+            public void Done() { lock (_items) _busy = false; }
             public void Add(Action a) { lock (_items) { _items.Enqueue(a); Monitor.Pulse(_items); } }
             public Action Take()
             {
                 lock (_items)
                 {
                     while (_items.Count == 0) Monitor.Wait(_items);
+                    _busy = true;
                     return _items.Dequeue();
                 }
             }
