@@ -23,9 +23,9 @@ namespace Droid
         {
             Log.Debug(TAG, "OnMessageReceived");
             // The target is stored for CustomWebViewClient, which hands it to the page at its next
-            // redirect load and then clears it.
-            Settings.LastNotificationPath = message.Data["page"];
-            Settings.LastNotificationDistrict = message.Data["districtId"];
+            // redirect load and then clears it. A key the payload lacks is stored as empty.
+            Settings.LastNotificationPath = message.Data.TryGetValue("page", out var page) ? page : string.Empty;
+            Settings.LastNotificationDistrict = message.Data.TryGetValue("districtId", out var district) ? district : string.Empty;
             
             // The message is published only if MvvmCross has started.
             if (Mvx.IoCProvider.TryResolve(out IMvxMessenger messenger))

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using Droid.Helpers;
 using Xunit;
 
 namespace Titan.Tests
@@ -34,6 +35,9 @@ namespace Titan.Tests
             Assert.Contains(Hidden, loggedOut);
             // The access token is gone: the portal opened next gets none.
             Assert.Contains("window.startup('','',false,'','');", output.After("tap btn_signup"));
+
+            // A page bridge built without a logout callback ignores the page's logout.
+            new CustomWebViewClient.WebClientJavascriptInterface().onLogout(true);
         }
 
         [Fact]
@@ -51,18 +55,23 @@ namespace Titan.Tests
             Assert.Contains("[api] POST /api/FamilyMobileFeedback -> 200 feedback from 1001: Great app", runs[1]);
             Assert.Contains("> no\n[prompt] Titan: Submit", runs[2]);
             Assert.DoesNotContain("FamilyMobileFeedback", runs[2]);
+
+            // A page bridge built without a review callback ignores the page's request.
+            new CustomWebViewClient.WebClientJavascriptInterface().onRequestReview();
         }
 
         [Fact]
         public void Push_TokenIsSentAtSignIn_MessagesReachThePortalNowOrAtItsNextStartup()
         {
             var output = DeviceRun.Run("push-token tok-8\npush grades 7\n" + DeviceRun.SignIn +
-                "yes\npush news 9\nback\nscreen\nhome\nlaunch-with inbox 3\ntouch");
+                "yes\npush news 9\npush alerts\nback\nscreen\nhome\nlaunch-with inbox 3\ntouch");
 
             Assert.Contains("[api] POST /api/FamilyAuthentication -> 200 signed in parent@example.com (1001) device tok-8", output);
             Assert.Matches(@"window\.startup\('[0-9A-F]{40}','[0-9A-F]{40}',false,'grades','7'\);", output);
             Assert.DoesNotContain("openNotification('grades'", output);
             Assert.Contains("> push news 9\n[log] FCMMessageService: OnMessageReceived\n[webview] js: window.openNotification('news','9');", output);
+            // A message without a district still reaches the portal.
+            Assert.Contains("> push alerts\n[log] FCMMessageService: OnMessageReceived\n[webview] js: window.openNotification('alerts','');", output);
             Assert.Contains(Hidden, output.After("screen"));
             var tapped = output.After("launch-with");
             Assert.Single(Regex.Matches(tapped, @"\[fingerprint\]"));

@@ -50,14 +50,14 @@ namespace Droid.Helpers
             [Export]
             public void onLogout(bool wasIdleTimeout)
             {
-                _onLogout(wasIdleTimeout);
+                _onLogout?.Invoke(wasIdleTimeout);
             }
 
             [JavascriptInterface]
             [Export]
             public void onRequestReview()
             {
-                _onPromptReview();
+                _onPromptReview?.Invoke();
             }
         }
 

@@ -41,11 +41,12 @@ namespace Droid.Views
 
         /// <summary>
         /// A notification tapped while the splash is already running restarts from the launcher so
-        /// initialization runs again with the new intent.
+        /// initialization runs again with the new intent and its extras.
         /// </summary>
         protected override void OnNewIntent(Intent intent)
         {
             base.OnNewIntent(intent);
+            Intent = intent;
             RestartApp();
         }
 
@@ -60,6 +61,8 @@ namespace Droid.Views
         {
             Intent intent = PackageManager.GetLaunchIntentForPackage(PackageName);
             intent.AddFlags(ActivityFlags.ClearTop);
+            if (Intent.Extras != null)
+                intent.PutExtras(Intent.Extras);
             StartActivity(intent);
             this.Finish();
         }

@@ -67,5 +67,11 @@ namespace Android.Content
             (Extras = Extras ?? new Bundle()).PutString(name, value);
             return this;
         }
+
+        public Intent PutExtras(Bundle extras)
+        {
+            (Extras = Extras ?? new Bundle()).PutAll(extras);
+            return this;
+        }
     }
 }

@@ -10,6 +10,12 @@ namespace Android.OS
 
         public string GetString(string key) => _values.TryGetValue(key, out var value) ? value : null;
         public void PutString(string key, string value) => _values[key] = value;
+
+        public void PutAll(Bundle bundle)
+        {
+            foreach (var pair in bundle._values)
+                _values[pair.Key] = pair.Value;
+        }
     }
 
     public enum BuildVersionCodes
