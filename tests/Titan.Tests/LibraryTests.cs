@@ -88,27 +88,35 @@ namespace Titan.Tests
         }
 
         [Fact]
-        public async Task AddedListenersRunAfterTheEarlierOnes()
+        public async Task AddedListenersRunAfterTheEarlierOnesHaveFinished()
         {
-            var settings = new FlurlHttpSettings();
+            // Nulls keep the global listeners (RequestLogger's) out of these settings.
+            var settings = new FlurlHttpSettings { BeforeCallAsync = null, AfterCallAsync = null, OnErrorAsync = null };
             var ran = new List<string>();
-            Func<FlurlCall, Task> Note(string name) => call =>
+            var earlierDone = new TaskCompletionSource<bool>();
+            // The earlier listeners are still working (an async header setter, say) until earlierDone.
+            Func<FlurlCall, Task> Note(string name, bool earlier = false) => async call =>
             {
-                ran.Add(name);
-                return Task.CompletedTask;
+                if (earlier)
+                    await earlierDone.Task;
+                lock (ran)
+                    ran.Add(name);
             };
-            settings.AddBeforeCallListener(Note("before 1"));
+            settings.AddBeforeCallListener(Note("before 1", true));
             settings.AddBeforeCallListener(Note("before 2"));
-            settings.AddAfterCallListener(Note("after 1"));
+            settings.AddAfterCallListener(Note("after 1", true));
             settings.AddAfterCallListener(Note("after 2"));
-            settings.AddErrorListener(Note("error 1"));
+            settings.AddErrorListener(Note("error 1", true));
             settings.AddErrorListener(Note("error 2"));
 
-            await settings.BeforeCallAsync(null);
-            await settings.AfterCallAsync(null);
-            await settings.OnErrorAsync(null);
+            var calls = new[] { settings.BeforeCallAsync(null), settings.AfterCallAsync(null), settings.OnErrorAsync(null) };
+            Assert.Empty(ran);
+            Assert.DoesNotContain(calls, call => call.IsCompleted);
+            earlierDone.SetResult(true);
+            await Task.WhenAll(calls);
 
-            Assert.Equal(new[] { "before 1", "before 2", "after 1", "after 2", "error 1", "error 2" }, ran);
+            foreach (var kind in new[] { "before", "after", "error" })
+                Assert.Equal(new[] { kind + " 1", kind + " 2" }, ran.FindAll(name => name.StartsWith(kind)));
         }
 
         [Fact]

@@ -15,10 +15,10 @@ namespace Galsazo.Common.Mobile.Extensions
         {
             Func<FlurlCall, Task> newListener = listener;
 
-            // The earlier listener runs first but is not awaited, so it is not guaranteed to
-            // finish before the new one runs, and its exceptions are lost.
+            // The earlier listener runs first and is awaited, so it finishes before the new one
+            // runs, and its exceptions reach the call.
             if (settings.BeforeCallAsync is Func<FlurlCall, Task> existing)
-                newListener = (call) => { existing(call); return listener(call); };
+                newListener = async (call) => { await existing(call); await listener(call); };
 
             settings.BeforeCallAsync = newListener;
         }
@@ -28,7 +28,7 @@ namespace Galsazo.Common.Mobile.Extensions
             Func<FlurlCall, Task> newListener = listener;
 
             if (settings.AfterCallAsync is Func<FlurlCall, Task> existing)
-                newListener = (call) => { existing(call); return listener(call); };
+                newListener = async (call) => { await existing(call); await listener(call); };
 
             settings.AfterCallAsync = newListener;
         }
@@ -38,7 +38,7 @@ namespace Galsazo.Common.Mobile.Extensions
             Func<FlurlCall, Task> newListener = listener;
 
             if (settings.OnErrorAsync is Func<FlurlCall, Task> existing)
-                newListener = (call) => { existing(call); return listener(call); };
+                newListener = async (call) => { await existing(call); await listener(call); };
 
             settings.OnErrorAsync = newListener;
         }

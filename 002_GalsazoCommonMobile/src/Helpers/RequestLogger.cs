@@ -103,7 +103,7 @@ namespace Galsazo.Common.Mobile.Helpers
                 sb.AppendLine("RESPONSE:");
                 sb.AppendLine();
                 sb.AppendLine($"URL: {call.Request.Url}");
-                sb.AppendLine($"StatusCode: {call.HttpResponseMessage.StatusCode}");
+                sb.AppendLine($"StatusCode: {call.HttpResponseMessage?.StatusCode}");
                 // The content may already have been read by ReceiveJson; buffered content can be
                 // read again, and any failure is written in place of the body.
                 if (call.Response?.ResponseMessage.Content != null)

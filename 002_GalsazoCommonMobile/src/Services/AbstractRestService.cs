@@ -31,8 +31,8 @@ namespace Galsazo.Common.Mobile.Services
         }
 
         /// <summary>
-        /// Reads the response body as JSON into T. The token is honoured only when addHeaders is
-        /// null; with headers the call runs with no cancellation.
+        /// Reads the response body as JSON into T. The token is honoured with or without
+        /// addHeaders.
         /// </summary>
         protected Task<T> GetApiRequestAsync<T>(
             IEnumerable<string> pathSegments = null,
@@ -76,7 +76,7 @@ namespace Galsazo.Common.Mobile.Services
             // token before the request is sent; it must not return null.
             return await (await addHeaders(call).ConfigureAwait(false))
                 .GetJsonAsync<T>(
-                    default(CancellationToken),
+                    token,
                     HttpCompletionOption.ResponseContentRead)
                 .ConfigureAwait(false);
         }
