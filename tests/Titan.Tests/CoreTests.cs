@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using Microsoft.Extensions.Caching.Memory;
@@ -58,6 +60,21 @@ namespace Titan.Tests
 
         private static IAuthenticationService Service(Uri url) =>
             new AuthenticationService(new SecureStorageService(), new Env(url), new MemoryCache(new MemoryCacheOptions()));
+
+        /// <summary>Catches what an async void method throws at its end, and tells when it ends.</summary>
+        private class AsyncVoidContext : SynchronizationContext
+        {
+            public readonly TaskCompletionSource<Exception> Ended = new TaskCompletionSource<Exception>();
+            private Exception _thrown;
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                try { d(state); }
+                catch (Exception e) { _thrown = e; }
+            }
+
+            public override void OperationCompleted() => Ended.TrySetResult(_thrown);
+        }
 
         private class EmailForm : IEmailValidator
         {
@@ -144,6 +161,26 @@ namespace Titan.Tests
             Api.Maintenance = true;
             var e = await Assert.ThrowsAsync<MaintenanceException>(() => Service(ApiUrl).CheckForMaintenanceAsync());
             Assert.Equal(Api.MaintenanceStart, e.MaintenanceDetails.Start.ToUniversalTime());
+        }
+
+        [Fact]
+        public async Task AMaintenanceCheckEndingAfterTheScreenWasDismissedDoesNotRestartItsTimer()
+        {
+            Api.Maintenance = true;
+            var vm = new MaintenanceViewModel(new Navigation(), UserDialogs.Instance, new MvxMessengerHub(), Service(ApiUrl));
+            Func<string, object[], object> call = (name, args) => typeof(MaintenanceViewModel)
+                .GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vm, args);
+
+            // The connection drops while a timed check awaits the server: the screen is dismissed,
+            // then the check reports that maintenance goes on.
+            await (Task)call("Dismiss", null);
+            var context = new AsyncVoidContext();
+            var previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(context);
+            call("HandleTimerElapsed", new object[] { null, null });
+            SynchronizationContext.SetSynchronizationContext(previous);
+
+            Assert.Null(await context.Ended.Task);
         }
 
         [Fact]

@@ -104,7 +104,7 @@ namespace Titan.Core.Tools
         /// </summary>
         public static bool IsGreaterThanOrEqualTo(this int[] array, int[] other)
         {
-            if (array?.Length != other?.Length) return false;
+            if (array == null || array.Length != other?.Length) return false;
             for (int i = 0; i < array.Length; i++)
             {
                 if (array[i] < other[i])
@@ -187,9 +187,10 @@ namespace Titan.Core.Tools
             };
 
             await viewModel.Dialogs.AlertAsync(alert);
-            // The retry is started but not awaited, so its completion and failures are not
-            // observed here.
-            tryAgain?.Invoke();
+            // The retry is awaited, so busy is cleared only after it and its failures reach the
+            // caller.
+            if (tryAgain != null)
+                await tryAgain();
         }
     }
 }

@@ -17,6 +17,7 @@ namespace Titan.Core.ViewModels
     public class MaintenanceViewModel : UnavailableViewModel
     {
         private readonly Timer _timer;
+        private bool _dismissed;
         private readonly IAuthenticationService _authenticationService;
 
         public MaintenanceViewModel(IMvxNavigationService mvxNavigationService, IUserDialogs dialogs, IMvxMessenger messenger, IAuthenticationService authenticationService) : base(mvxNavigationService, dialogs, messenger)
@@ -54,8 +55,10 @@ namespace Titan.Core.ViewModels
             catch (MaintenanceException ex)
             {
                 Console.WriteLine($"Maintenence is schedulled for {ex.MaintenanceDetails.Start}");
-                // Another check is scheduled about 30 seconds later.
-                _timer.Start();
+                // Another check is scheduled about 30 seconds later, unless the screen was dismissed
+                // (and its timer disposed) while this check was awaiting.
+                if (!_dismissed)
+                    _timer.Start();
             }
             catch (Exception ex)
             {
@@ -128,6 +131,7 @@ namespace Titan.Core.ViewModels
 
         private Task Dismiss()
         {
+            _dismissed = true;
             _timer?.Stop();
             _timer?.Close();
             _timer?.Dispose();
