@@ -143,8 +143,8 @@ namespace StandIn
         }
 
         /// <summary>
-        /// Waits until no work is queued or running, no async method started here is still running (or one
-        /// waits on the user), and nothing ran for the settle time; gives up after the timeout.
+        /// Waits until no work is queued or running, no async method started here is still running
+        /// (or one waits on the user), and nothing ran for the settle time; gives up after the timeout.
         /// </summary>
         public void WaitIdle(TimeSpan settle, TimeSpan timeout)
         {
@@ -152,7 +152,7 @@ namespace StandIn
             while (Now < end)
             {
                 Thread.Sleep(20);
-                if (!_queue.IsEmpty)
+                if (!_queue.IsIdle)
                     continue;
                 if (Device.PendingQuestion != null)
                     return;
@@ -168,7 +168,7 @@ namespace StandIn
             private readonly Queue<Action> _items = new Queue<Action>();
             // Set from Take until Done: the main thread is running the item it took.
             private bool _busy;
-            public bool IsEmpty { get { lock (_items) return _items.Count == 0 && !_busy; } }
+            public bool IsIdle { get { lock (_items) return _items.Count == 0 && !_busy; } }
             public void Done() { lock (_items) _busy = false; }
             public void Add(Action a) { lock (_items) { _items.Enqueue(a); Monitor.Pulse(_items); } }
             public Action Take()
