@@ -6,6 +6,7 @@ using MvvmCross.Droid.Support.V7.AppCompat;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using AApp = Android.App;
 using Titan.Core.ViewModels;
+using Titan.Core.Tools.Constants;
 using Droid.Helpers;
 using Titan.Core.ViewModels.Debug;
 
@@ -33,8 +34,8 @@ namespace Droid.Views
             //We need to hook in here because on the splash screen the initializing of the services, so the push notification arrives.
             if (Intent.Extras != null)
             {
-                Titan.Core.Helpers.Settings.LastNotificationPath = Intent.Extras.GetString("page");
-                Titan.Core.Helpers.Settings.LastNotificationDistrict = Intent.Extras.GetString("districtId");
+                Titan.Core.Helpers.Settings.LastNotificationPath = Intent.Extras.GetString(Constants.NotificationKeys.Page);
+                Titan.Core.Helpers.Settings.LastNotificationDistrict = Intent.Extras.GetString(Constants.NotificationKeys.DistrictId);
                 System.Console.WriteLine("New Intent, Push received? " + Titan.Core.Helpers.Settings.LastNotificationPath + ":" + Titan.Core.Helpers.Settings.LastNotificationDistrict);
             }
         }

@@ -6,6 +6,7 @@ using MvvmCross;
 using Titan.Core.Helpers;
 using Titan.Core.Interfaces;
 using Titan.Core.Tools;
+using Titan.Core.Tools.Constants;
 using Titan.Core.Tools.Exceptions;
 using Titan.DTO;
 using Xamarin.Essentials;
@@ -45,8 +46,8 @@ namespace Titan.Core.Services
             var authTokens = new FamilyRefreshTokenResponseModel {Token = response.Token, RefreshToken = response.RefreshToken};
             // The same pair is stored twice. ClearAccessTokenAsync removes only "AccessToken", so
             // "token" survives and can still be read by GetCachedRefreshTokenAsync.
-            await SecureStorageService.StoreAsync("AccessToken", authTokens);
-            await SecureStorageService.StoreAsync("token", authTokens);
+            await SecureStorageService.StoreAsync(Constants.StorageKeys.AccessToken, authTokens);
+            await SecureStorageService.StoreAsync(Constants.StorageKeys.RefreshToken, authTokens);
             return authTokens;
         }
 
@@ -56,35 +57,35 @@ namespace Titan.Core.Services
             
             // Uses the PersonId saved by GetUserSessionDataAsync; before that has run, nothing is
             // stored under that key.
-            request.PersonId = await SecureStorageService.RetrieveAsync<string>("PersonId").ConfigureAwait(false);
+            request.PersonId = await SecureStorageService.RetrieveAsync<string>(Constants.StorageKeys.PersonId).ConfigureAwait(false);
             request.DeviceType = DeviceInfo.Idiom.ToString();
 
             var authTokens = await PostApiRequestAsync<FamilyRefreshTokenResponseModel>(request, FamilyRefreshTokenSegments,
                 null, r => SetAuthAndApiHeader(r, 2), token).ConfigureAwait(false);
-            await SecureStorageService.StoreAsync("AccessToken", authTokens);
-            await SecureStorageService.StoreAsync("token", authTokens);
+            await SecureStorageService.StoreAsync(Constants.StorageKeys.AccessToken, authTokens);
+            await SecureStorageService.StoreAsync(Constants.StorageKeys.RefreshToken, authTokens);
             return authTokens;
         }
 
         public Task<FamilyRefreshTokenResponseModel> GetCachedRefreshTokenAsync(System.Threading.CancellationToken token = default)
         {
-            return SecureStorageService.RetrieveAsync<FamilyRefreshTokenResponseModel>("token");
+            return SecureStorageService.RetrieveAsync<FamilyRefreshTokenResponseModel>(Constants.StorageKeys.RefreshToken);
         }
 
         public async Task<FamilyGetUserSessionDataResponseModel> GetUserSessionDataAsync(System.Threading.CancellationToken token = default)
         {
             // Must run after sign-in so the PersonId needed for refresh is saved.
             var model = await GetApiRequestAsync<FamilyGetUserSessionDataResponseModel>(FamilyAuthenticationSegments, null, SetAuthHeader, token).ConfigureAwait(false);
-            await SecureStorageService.StoreAsync("PersonId", model.PersonId).ConfigureAwait(false);
+            await SecureStorageService.StoreAsync(Constants.StorageKeys.PersonId, model.PersonId).ConfigureAwait(false);
             return model;
         }
 
         public Task ClearUserDataAsync(System.Threading.CancellationToken token = default)
         {
             List<Task> tasks = new List<Task>();
-            tasks.Add(SecureStorageService.RemoveAsync("token"));
-            tasks.Add(SecureStorageService.RemoveAsync("AccessToken"));
-            tasks.Add(SecureStorageService.RemoveAsync("PersonId"));
+            tasks.Add(SecureStorageService.RemoveAsync(Constants.StorageKeys.RefreshToken));
+            tasks.Add(SecureStorageService.RemoveAsync(Constants.StorageKeys.AccessToken));
+            tasks.Add(SecureStorageService.RemoveAsync(Constants.StorageKeys.PersonId));
             // Settings are cleared right away, but the storage removals are only complete once the
             // returned task finishes.
             Settings.LastNotificationPath = string.Empty;
@@ -103,11 +104,11 @@ namespace Titan.Core.Services
             FamilyMobileApplicationVersionResponse response;
             // The version response is cached under one key with no expiry set, so later calls
             // reuse it unless bypassCache is true.
-            if (bypassCache || !_memoryCache.TryGetValue("ApiVersionResponse", out response))
+            if (bypassCache || !_memoryCache.TryGetValue(Constants.RequestCacheKeys.ApiVersionResponse, out response))
             {
                 response = await GetApiRequestAsync<FamilyMobileApplicationVersionResponse>(
                     FamilyMobileApplicationVersionSegments, null, null, token).ConfigureAwait(false);
-                _memoryCache.Set("ApiVersionResponse", response);
+                _memoryCache.Set(Constants.RequestCacheKeys.ApiVersionResponse, response);
             }
 
             // A null response is treated as up to date.
@@ -129,12 +130,12 @@ namespace Titan.Core.Services
 
         public Task ClearAccessTokenAsync(System.Threading.CancellationToken token = default)
         {
-            return SecureStorageService.RemoveAsync("AccessToken");
+            return SecureStorageService.RemoveAsync(Constants.StorageKeys.AccessToken);
         }
 
         public Task<FamilyRefreshTokenResponseModel> GetCachedAccessTokenAsync(System.Threading.CancellationToken token = default)
         {
-            return SecureStorageService.RetrieveAsync<FamilyRefreshTokenResponseModel>("AccessToken");
+            return SecureStorageService.RetrieveAsync<FamilyRefreshTokenResponseModel>(Constants.StorageKeys.AccessToken);
         }
     }
 }

@@ -130,7 +130,7 @@ namespace Titan.Core.Tools
             // form. Longer TLDs are rejected.
             Regex emailRegex =
                 new Regex(
-                    @"^[\w!#$%&'*+\-/=?\^_`{|}~]+(\.[\w!#$%&'*+\-/=?\^_`{|}~]+)*@((([\-\w]+\.)+[a-zA-Z]{2,4})|(([0-9]{1,3}\.){3}[0-9]{1,3}))\z");
+                    Constants.Constants.Validation.EmailRegex);
             return emailRegex.Matches(validator.Email)?.Count > 0;
         }
 

@@ -7,6 +7,7 @@ using MvvmCross.Plugin.Messenger;
 using Titan.Core.Helpers;
 using Titan.Core.Interfaces;
 using Titan.Core.Tools;
+using Titan.Core.Tools.Constants;
 using Titan.Core.Tools.Exceptions;
 using Titan.Core.Tools.Messages;
 using Titan.DTO;
@@ -25,7 +26,7 @@ namespace Titan.Core.ViewModels
             _authenticationService = authenticationService;
             Title = Strings.MaintenanceTitle;
             Subtitle = Strings.MaintenanceSubtitle;
-            Image = "maintenance";
+            Image = Constants.Images.Maintenance;
 
             // The timer runs once each time it is started; it is restarted only while maintenance
             // is still in progress.

@@ -4,6 +4,7 @@ using MvvmCross.Navigation;
 using MvvmCross.Plugin.Messenger;
 using Titan.Core.Helpers;
 using Titan.Core.Tools;
+using Titan.Core.Tools.Constants;
 using Titan.Core.Tools.Messages;
 using Xamarin.Essentials;
 
@@ -17,7 +18,7 @@ namespace Titan.Core.ViewModels
         {
             Title = Strings.ConnectionError;
             Subtitle = Strings.ConnectionMessage;
-            Image = "nointernet";
+            Image = Constants.Images.NoInternet;
         }
 
         /// <summary>

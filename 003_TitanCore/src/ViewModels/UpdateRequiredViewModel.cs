@@ -4,6 +4,7 @@ using MvvmCross.Navigation;
 using MvvmCross.Plugin.Messenger;
 using Titan.Core.Interfaces;
 using Titan.Core.Tools;
+using Titan.Core.Tools.Constants;
 using Titan.Core.Tools.Messages;
 
 namespace Titan.Core.ViewModels
@@ -40,7 +41,7 @@ namespace Titan.Core.ViewModels
             _platformService = platformService;
             Title = Strings.NewVersionAvailable;
             Subtitle = Strings.NewVersionMessage;
-            Image = "maintenance";
+            Image = Constants.Images.Maintenance;
         }
 
         /// <summary>
