@@ -26,8 +26,8 @@ namespace Droid
         /// The Android runtime calls this constructor to create the managed peer of the Java
         /// application object.
         /// </summary>
-        public MainApplication(IntPtr handle, JniHandleOwnership transer)
-            : base(handle, transer)
+        public MainApplication(IntPtr handle, JniHandleOwnership transfer)
+            : base(handle, transfer)
         {
         }
 

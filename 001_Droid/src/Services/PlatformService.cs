@@ -24,7 +24,7 @@ namespace Droid.Services
             CrossCurrentActivity.Current.Activity.StartActivity(intent);
         }
 
-        public void PropmtReview()
+        public void PromptReview()
         {
             CrossStoreReview.Current.OpenStoreReviewPage("com.weldero.family.mobile");
         }

@@ -346,7 +346,7 @@ namespace Droid.Views
             // right edge; RawX is in screen coordinates while Right is relative to the parent.
             if (e.Action == Android.Views.MotionEventActions.Up && e.RawX >= (_editText.Right - _editText.GetCompoundDrawables()[2].Bounds.Width()))
             {
-                ViewModel.ShowBiometricPropmt.Execute();
+                ViewModel.ShowBiometricPrompt.Execute();
                 return true;
             }
 

@@ -461,7 +461,7 @@ namespace Galsazo.Common.Mobile.Services
             Func<Url, Task<IFlurlRequest>> addHeaders = null,
             CancellationToken token = default(CancellationToken))
         {
-            await SendApitMultipartDataAsync(content, HttpMethod.Put, pathSegments,
+            await SendApiMultipartDataAsync(content, HttpMethod.Put, pathSegments,
                 queryParams, addHeaders, token).ConfigureAwait(false);
         }
         
@@ -474,7 +474,7 @@ namespace Galsazo.Common.Mobile.Services
             Func<Url, Task<IFlurlRequest>> addHeaders = null,
             CancellationToken token = default(CancellationToken))
         {
-            await SendApitMultipartDataAsync(content, HttpMethod.Post, pathSegments,
+            await SendApiMultipartDataAsync(content, HttpMethod.Post, pathSegments,
                 queryParams, addHeaders, token).ConfigureAwait(false);
         }
 
@@ -482,7 +482,7 @@ namespace Galsazo.Common.Mobile.Services
         /// Shared by both multipart uploads. The method is passed in so PUT and POST build the
         /// address and headers the same way.
         /// </summary>
-        private async Task SendApitMultipartDataAsync(MultipartFormDataContent content, HttpMethod method,
+        private async Task SendApiMultipartDataAsync(MultipartFormDataContent content, HttpMethod method,
             IEnumerable<string> pathSegments = null,
             Dictionary<string, string> queryParams = null,
             Func<Url, Task<IFlurlRequest>> addHeaders = null,

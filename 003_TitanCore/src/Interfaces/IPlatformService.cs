@@ -6,7 +6,7 @@ namespace Titan.Core.Interfaces
     public interface IPlatformService
     {
         void OpenAppstore();
-        void PropmtReview();
+        void PromptReview();
         void ExitApp();
     }
 }

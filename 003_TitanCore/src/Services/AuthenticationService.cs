@@ -21,7 +21,7 @@ namespace Titan.Core.Services
     {
         private string[] FamilyAuthenticationSegments = {"api", "FamilyAuthentication"};
         private string[] FamilyRefreshTokenSegments = { "api", "FamilyRefreshToken" };
-        private string[] FamilyPasswordRestSegments = { "api", "FamilyPasswordReset" };
+        private string[] FamilyPasswordResetSegments = { "api", "FamilyPasswordReset" };
         private string[] FamilyMobileApplicationVersionSegments = { "api", "FamilyMobileApplicationVersion" };
         protected readonly IMemoryCache _memoryCache;
 
@@ -96,7 +96,7 @@ namespace Titan.Core.Services
         public async Task RequestPasswordResetAsync(CreatePasswordResetRequestModel request, System.Threading.CancellationToken token = default)
         {
             await CheckNeedsUpdateAsync();
-            await PostApiRequestAsync(request, FamilyPasswordRestSegments, null, null, token);
+            await PostApiRequestAsync(request, FamilyPasswordResetSegments, null, null, token);
         }
 
         public async Task CheckNeedsUpdateAsync(bool bypassCache = false, System.Threading.CancellationToken token = default)

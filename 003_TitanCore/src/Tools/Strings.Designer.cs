@@ -296,9 +296,9 @@ namespace Titan.Core.Tools {
         /// <summary>
         ///   Looks up a localized string similar to Place your finger or thumb on the Home button to Log in to the Titan..
         /// </summary>
-        internal static string AuthenticatePropmt {
+        internal static string AuthenticatePrompt {
             get {
-                return ResourceManager.GetString("AuthenticatePropmt", resourceCulture);
+                return ResourceManager.GetString("AuthenticatePrompt", resourceCulture);
             }
         }
         

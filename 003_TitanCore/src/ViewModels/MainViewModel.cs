@@ -17,8 +17,8 @@ namespace Titan.Core.ViewModels
     {
         private IMvxAsyncCommand _loginCommand;
         private IMvxAsyncCommand _registerCommand;
-        private IMvxAsyncCommand _forgotPassword;
-        private IMvxAsyncCommand _showBiometricPropmt;
+        private IMvxAsyncCommand _forgotPasswordCommand;
+        private IMvxAsyncCommand _showBiometricPrompt;
         private IMvxAsyncCommand _showDebugOptionsCommand;
 
         private string _email;
@@ -56,15 +56,15 @@ namespace Titan.Core.ViewModels
         {
             get
             {
-                return _forgotPassword ?? (_forgotPassword = new MvxAsyncCommand(NavigateForgotPassword));
+                return _forgotPasswordCommand ?? (_forgotPasswordCommand = new MvxAsyncCommand(NavigateForgotPassword));
             }
         }
 
-        public IMvxAsyncCommand ShowBiometricPropmt
+        public IMvxAsyncCommand ShowBiometricPrompt
         {
             get
             {
-                return _showBiometricPropmt ?? (_showBiometricPropmt = new MvxAsyncCommand(OnBioAuthButtonClicked));
+                return _showBiometricPrompt ?? (_showBiometricPrompt = new MvxAsyncCommand(OnBioAuthButtonClicked));
             }
         }
 
@@ -204,7 +204,7 @@ namespace Titan.Core.ViewModels
                 return;
             }
 
-            var conf = new AuthenticationRequestConfiguration(Strings.AuthenticatePropmt)
+            var conf = new AuthenticationRequestConfiguration(Strings.AuthenticatePrompt)
             {
                 CancelTitle = Strings.Cancel
             };
@@ -301,7 +301,7 @@ namespace Titan.Core.ViewModels
             // Fallback to fingerprint prompt
             else
             {
-                var conf = new AuthenticationRequestConfiguration(Strings.AuthenticatePropmt)
+                var conf = new AuthenticationRequestConfiguration(Strings.AuthenticatePrompt)
                 {
                     CancelTitle = Strings.Cancel
                 };
@@ -394,7 +394,7 @@ namespace Titan.Core.ViewModels
 
             if (doReview)
             {
-                _platformService.PropmtReview();                             
+                _platformService.PromptReview();                             
             }
             else
             {
