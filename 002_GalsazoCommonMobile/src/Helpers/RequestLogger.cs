@@ -59,7 +59,7 @@ namespace Galsazo.Common.Mobile.Helpers
                     return Task.CompletedTask;
                 
                 var sb = new StringBuilder();
-                sb.AppendLine($"Request Start >>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>");
+                sb.AppendLine("Request Start >>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>");
                 sb.AppendLine("REQUEST:");
                 sb.AppendLine();
                 sb.AppendLine($"METHOD: {call.Request.Verb}");

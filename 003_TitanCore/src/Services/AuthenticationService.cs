@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading;
 using System.Threading.Tasks;
 using Flurl.Http;
 using Microsoft.Extensions.Caching.Memory;
@@ -31,7 +32,7 @@ namespace Titan.Core.Services
             _memoryCache = memoryCache;
         }
         
-        public async Task<FamilyRefreshTokenResponseModel> LoginAsync(FamilyAuthenticateRequestModel request, System.Threading.CancellationToken token)
+        public async Task<FamilyRefreshTokenResponseModel> LoginAsync(FamilyAuthenticateRequestModel request, CancellationToken token)
         {
             // The version check runs before any sign-in work, so an outdated app throws
             // AppOutOfDateException without contacting the login endpoint.
@@ -51,7 +52,7 @@ namespace Titan.Core.Services
             return authTokens;
         }
 
-        public async Task<FamilyRefreshTokenResponseModel> RefreshTokenAsync(FamilyRefreshTokenRequestModel request, System.Threading.CancellationToken token = default)
+        public async Task<FamilyRefreshTokenResponseModel> RefreshTokenAsync(FamilyRefreshTokenRequestModel request, CancellationToken token = default)
         {
             await CheckNeedsUpdateAsync();
             
@@ -67,12 +68,12 @@ namespace Titan.Core.Services
             return authTokens;
         }
 
-        public Task<FamilyRefreshTokenResponseModel> GetCachedRefreshTokenAsync(System.Threading.CancellationToken token = default)
+        public Task<FamilyRefreshTokenResponseModel> GetCachedRefreshTokenAsync(CancellationToken token = default)
         {
             return SecureStorageService.RetrieveAsync<FamilyRefreshTokenResponseModel>(Constants.StorageKeys.RefreshToken);
         }
 
-        public async Task<FamilyGetUserSessionDataResponseModel> GetUserSessionDataAsync(System.Threading.CancellationToken token = default)
+        public async Task<FamilyGetUserSessionDataResponseModel> GetUserSessionDataAsync(CancellationToken token = default)
         {
             // Must run after sign-in so the PersonId needed for refresh is saved.
             var model = await GetApiRequestAsync<FamilyGetUserSessionDataResponseModel>(FamilyAuthenticationSegments, null, SetAuthHeader, token).ConfigureAwait(false);
@@ -80,7 +81,7 @@ namespace Titan.Core.Services
             return model;
         }
 
-        public Task ClearUserDataAsync(System.Threading.CancellationToken token = default)
+        public Task ClearUserDataAsync(CancellationToken token = default)
         {
             List<Task> tasks = new List<Task>();
             tasks.Add(SecureStorageService.RemoveAsync(Constants.StorageKeys.RefreshToken));
@@ -93,13 +94,13 @@ namespace Titan.Core.Services
             return Task.WhenAll(tasks);
         }
 
-        public async Task RequestPasswordResetAsync(CreatePasswordResetRequestModel request, System.Threading.CancellationToken token = default)
+        public async Task RequestPasswordResetAsync(CreatePasswordResetRequestModel request, CancellationToken token = default)
         {
             await CheckNeedsUpdateAsync();
             await PostApiRequestAsync(request, FamilyPasswordResetSegments, null, null, token);
         }
 
-        public async Task CheckNeedsUpdateAsync(bool bypassCache = false, System.Threading.CancellationToken token = default)
+        public async Task CheckNeedsUpdateAsync(bool bypassCache = false, CancellationToken token = default)
         {
             FamilyMobileApplicationVersionResponse response;
             // The version response is cached under one key with no expiry set, so later calls
@@ -122,18 +123,18 @@ namespace Titan.Core.Services
         /// Only issues the request and throws away the result; any failure from it, such as
         /// maintenance, surfaces to the caller.
         /// </summary>
-        public Task CheckForMaintenanceAsync(System.Threading.CancellationToken token = default)
+        public Task CheckForMaintenanceAsync(CancellationToken token = default)
         {
             return GetApiRequestAsync<FamilyMobileApplicationVersionResponse>(
                 FamilyMobileApplicationVersionSegments, null, null, token);
         }
 
-        public Task ClearAccessTokenAsync(System.Threading.CancellationToken token = default)
+        public Task ClearAccessTokenAsync(CancellationToken token = default)
         {
             return SecureStorageService.RemoveAsync(Constants.StorageKeys.AccessToken);
         }
 
-        public Task<FamilyRefreshTokenResponseModel> GetCachedAccessTokenAsync(System.Threading.CancellationToken token = default)
+        public Task<FamilyRefreshTokenResponseModel> GetCachedAccessTokenAsync(CancellationToken token = default)
         {
             return SecureStorageService.RetrieveAsync<FamilyRefreshTokenResponseModel>(Constants.StorageKeys.AccessToken);
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading;
 using System.Threading.Tasks;
 using Titan.Core.Interfaces;
 using Titan.DTO;
@@ -15,7 +16,7 @@ namespace Titan.Core.Services
 
         public FeedbackService(ISecureStorageService secureStorageService, IEnvironmentConfig config) : base(secureStorageService, config) {}
 
-        public async Task SendFeedbackAsync(string feedback, System.Threading.CancellationToken token = default)
+        public async Task SendFeedbackAsync(string feedback, CancellationToken token = default)
         {
             FamilyMoibleAppFeedbackRequestModel model = new FamilyMoibleAppFeedbackRequestModel()
             {

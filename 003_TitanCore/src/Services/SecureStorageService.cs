@@ -23,15 +23,13 @@ namespace Titan.Core.Services
         /// </summary>
         public async Task<T> RetrieveAsync<T>(string key)
         {
-            string jsonString = null;
-            jsonString = await SecureStorage.GetAsync(key);
+            var jsonString = await SecureStorage.GetAsync(key);
 
             if (jsonString is null)
             {
                 return default;
             }
-            var item = JsonConvert.DeserializeObject<T>(jsonString);
-            return item;
+            return JsonConvert.DeserializeObject<T>(jsonString);
         }
 
         public Task StoreAsync(string key, object value)

@@ -29,7 +29,7 @@ namespace Titan.Core.ViewModels
         private readonly IFeedbackService _feedbackService;
         private readonly IAuthenticationService _authService;
         private readonly IFingerprint _fingerprint;
-        private readonly MvvmCross.Plugin.Messenger.IMvxMessenger _messenger;
+        private readonly IMvxMessenger _messenger;
         /// <summary>
         /// Automatic biometric sign-in is tried only on the first appearance; after that it happens
         /// on returning to the foreground.
@@ -221,13 +221,11 @@ namespace Titan.Core.ViewModels
             {
                 // The stored refresh token is exchanged for a new one, and the push token is sent
                 // as the device id.
-                var updatedToken = await _authService.RefreshTokenAsync(new FamilyRefreshTokenRequestModel()
+                Token = await _authService.RefreshTokenAsync(new FamilyRefreshTokenRequestModel()
                 {
                     RefreshToken = currentToken.RefreshToken,
                     DeviceId = Settings.FCMToken
                 });
-
-                Token = updatedToken;
 
                 await _authService.GetUserSessionDataAsync();
                 await ToggleWebView(true);
@@ -255,8 +253,7 @@ namespace Titan.Core.ViewModels
                     DeviceId = Settings.FCMToken
                 };
 
-                var token = await _authService.LoginAsync(request);
-                Token = token;
+                Token = await _authService.LoginAsync(request);
                 // The password is cleared only after a successful login, so a failed attempt keeps
                 // it in the field for a retry.
                 Password = string.Empty;
@@ -412,9 +409,7 @@ namespace Titan.Core.ViewModels
                     return;
                 }
 
-                var feedback = feedbackPrompt.Value;
-
-                await this.GetFromApi(() => _feedbackService.SendFeedbackAsync(feedback));
+                await this.GetFromApi(() => _feedbackService.SendFeedbackAsync(feedbackPrompt.Value));
             }
         }
     }

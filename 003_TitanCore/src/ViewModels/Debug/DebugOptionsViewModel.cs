@@ -55,7 +55,7 @@ namespace Titan.Core.ViewModels.Debug
                 (_showEnvironmentSelectionCommand = new MvxAsyncCommand(NavigateEnvironmentList));
         }
 
-        public string AppVersion => $"App Version: v{Xamarin.Essentials.VersionTracking.CurrentVersion}({Xamarin.Essentials.VersionTracking.CurrentBuild})";
+        public string AppVersion => $"App Version: v{VersionTracking.CurrentVersion}({VersionTracking.CurrentBuild})";
         public string ApiEnvironment => $"API Environment: {AppConfig.Environment.EnvironmentName}";
         public string ApiUrl => $"{AppConfig.Environment.ApiBaseUrl}";
         /// <summary>
