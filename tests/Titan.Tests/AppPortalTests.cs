@@ -6,7 +6,10 @@ using Xunit;
 
 namespace Titan.Tests
 {
-    /// <summary>Jobs 6-8 and 10-13, run through the start command on piped scripts.</summary>
+    /// <summary>
+    /// The portal, review, push, no internet, maintenance, update and debug screens, run through
+    /// the start command on piped scripts.
+    /// </summary>
     public class AppPortalTests
     {
         private const string Form = "  login_form LinearLayout\n";

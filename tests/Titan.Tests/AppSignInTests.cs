@@ -4,7 +4,10 @@ using Xunit;
 
 namespace Titan.Tests
 {
-    /// <summary>Jobs 1-5 and 9, run through the start command on piped scripts.</summary>
+    /// <summary>
+    /// Start, sign-in, fingerprint, register, forgot password and background, run through the start
+    /// command on piped scripts.
+    /// </summary>
     public class AppSignInTests
     {
         private const string Form = "  login_form LinearLayout\n";
