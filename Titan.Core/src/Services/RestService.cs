@@ -59,12 +59,12 @@ namespace Titan.Core.Services
             return request;
         }
 
-        private static async Task HandleHttpErrorAsync(FlurlCall arg)
+        private static async Task HandleHttpErrorAsync(FlurlCall call)
         {
             // Marking the call handled stops Flurl throwing its own exception, so the typed
             // exceptions below are what callers see.
-            arg.ExceptionHandled = true;
-            Exception e = arg.Exception;
+            call.ExceptionHandled = true;
+            Exception e = call.Exception;
 
             // Connectivity is checked first, so an offline device reports no internet even when a
             // status code is also present.
@@ -73,13 +73,13 @@ namespace Titan.Core.Services
                 throw new NoInternetConnectionException();
             }
 
-            if (arg.HttpResponseMessage?.StatusCode == HttpStatusCode.ServiceUnavailable)
+            if (call.HttpResponseMessage?.StatusCode == HttpStatusCode.ServiceUnavailable)
             {
                 // The 503 body carries the maintenance details; an unreadable body gives empty ones.
                 var details = new MaintenanceResponseModel();
                 try
                 {
-                    details = await arg.Response.GetJsonAsync<MaintenanceResponseModel>() ?? details;
+                    details = await call.Response.GetJsonAsync<MaintenanceResponseModel>() ?? details;
                 }
                 catch (Exception)
                 {

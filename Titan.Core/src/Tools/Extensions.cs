@@ -65,35 +65,35 @@ namespace Titan.Core.Tools
             List<int> values = new List<int>();
 
             string[] versions = versionPart.Split('.', StringSplitOptions.RemoveEmptyEntries);
-            int f;
-            if (!int.TryParse(versions[0].Trim(), out f))
+            int number;
+            if (!int.TryParse(versions[0].Trim(), out number))
             {
                 result = new int[0];
                 return false;
             }
-            values.Add(f);
+            values.Add(number);
 
-            if (!int.TryParse(versions[1].Trim(), out f))
+            if (!int.TryParse(versions[1].Trim(), out number))
             {
                 result = new int[0];
                 return false;
             }
-            values.Add(f);
-            if (!int.TryParse(versions[2].Trim(), out f))
+            values.Add(number);
+            if (!int.TryParse(versions[2].Trim(), out number))
             {
                 result = new int[0];
                 return false;
             }
-            values.Add(f);
+            values.Add(number);
 
             // The build number is whatever follows the first '(' with ')' removed, so any text
             // after the match also ends up here.
-            if (!int.TryParse(s.Substring(split + 1).Replace(")", "").Trim(), out f))
+            if (!int.TryParse(s.Substring(split + 1).Replace(")", "").Trim(), out number))
             {
                 result = new int[0];
                 return false;
             }
-            values.Add(f);
+            values.Add(number);
             result = values.ToArray();
             return true;
         }
